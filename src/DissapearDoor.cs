@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Hides a set of objects and shows another the first time the player enters this trigger.
+/// </summary>
+public class DissapearDoor : MonoBehaviour
+{
+    public GameObject[] objectsToDissapear;
+    public GameObject objectToAppear;
+    bool addedForce = false;
+
+    void OnTriggerEnter(Collider collider)
+    {
+        if (collider.tag == "Player" && !addedForce)
+        {
+            // Set first so re-entering the trigger never repeats the swap.
+            addedForce = true;
+            for (int i = 0; i < objectsToDissapear.Length; i++)
+            {
+                objectsToDissapear[i].SetActive(false);
+            }
+            objectToAppear.SetActive(true);
+
+        }
+    }
+}
