@@ -48,7 +48,7 @@ public class Fire : MonoBehaviour {
 	}
     int GetRandomInt()
     {
-        int rInt = 0;
+        int rInt = lastIndex;
         // Picks 1 or 2 but never lastIndex, so after the first pick the two shapes alternate.
         while (rInt == lastIndex)
         {

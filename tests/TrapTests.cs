@@ -1,0 +1,309 @@
+using UnityEngine;
+using Xunit;
+
+public class TrapTests : SceneTest
+{
+    static T With<T>(GameObject thing) where T : Component, new() => thing.AddComponent<T>();
+
+    static Rigidbody Moving(GameObject thing, float speed)
+    {
+        Rigidbody rigidbody = With<Rigidbody>(thing);
+        rigidbody.velocity = new Vector3(0, 0, speed);
+        return rigidbody;
+    }
+
+    [Fact]
+    public void KillZoneKillsAnEnteringPlayerOnce()
+    {
+        Trigger(GameScene.killZone, "OnTriggerEnter", Thing());
+        Assert.False(PlayerController.dead);
+        Trigger(GameScene.killZone, "OnTriggerEnter", player);
+        Transform watched = cam.lookAtTrans;
+        Trigger(GameScene.killZone, "OnTriggerEnter", player);
+        Assert.True(PlayerController.dead);
+        Assert.Same(watched, cam.lookAtTrans);
+    }
+
+    [Fact]
+    public void ArrowTrapShootsUntilTurnedOffAndArrowsKillOrExpire()
+    {
+        GameObject arrow = new GameObject("Arrow") { tag = "Arrow", isPrefab = true };
+        Arrow flight = With<Arrow>(arrow);
+        flight.forwardVector = new Vector3(0, 0, 1);
+        flight.arrowSpeed = 10;
+        flight.timeToDestroy = 0.6f;
+        GameObject shooter = new GameObject("Shooter");
+        shooter.transform.rotation = Quaternion.Euler(0, 90, 0);
+        ArrowShooter arrowShooter = With<ArrowShooter>(shooter);
+        arrowShooter.arrowPrefab = arrow;
+        arrowShooter.ArrowSpawnTrans = Spot(1);
+        ArrowShooter.shootRate = 0.5f;
+        SettOffArrows on = With<SettOffArrows>(Thing()), off = With<SettOffArrows>(Thing());
+        on.arrowShooters = off.arrowShooters = new[] { arrowShooter };
+        on.turnOn = true;
+
+        Trigger(on.gameObject, "OnTriggerEnter", player);
+        Frames(1);
+        Assert.Null(GameObject.FindGameObjectWithTag("Arrow"));
+        Frames(1);
+        Transform shot = GameObject.FindGameObjectWithTag("Arrow").transform;
+        Near(Vector3.up, shot.position);
+        Frames(1);
+        Near(new Vector3(2.5f, 1, 0), shot.position);
+
+        Trigger(off.gameObject, "OnTriggerEnter", player);
+        Frames(2);
+        Assert.Null(GameObject.FindGameObjectWithTag("Arrow"));
+
+        GameObject hit = Object.Instantiate(arrow, Vector3.up, Quaternion.Euler(0, 0, 0));
+        Trigger(hit, "OnTriggerEnter", player);
+        Assert.True(PlayerController.dead);
+        Assert.True(hit == null);
+    }
+
+    [Fact]
+    public void FallingDoorSlidesToItsTargetOnceSetOff()
+    {
+        GameObject trigger = Thing();
+        FallingDoor fallingDoor = With<FallingDoor>(new GameObject("Falling Door"));
+        fallingDoor.door = Spot(3);
+        fallingDoor.targetPos = Spot(0);
+        fallingDoor.moveSteps = 4;
+        With<SetOffDoor>(trigger).fallingDoor = fallingDoor;
+        Frames(1);
+        Near(new Vector3(0, 3, 0), fallingDoor.door.position);
+
+        Trigger(trigger, "OnTriggerEnter", player);
+        Frames(2);
+        Near(new Vector3(0, 1, 0), fallingDoor.door.position);
+        Frames(2);
+        Near(new Vector3(0, 0, 0), fallingDoor.door.position);
+        fallingDoor.door.position = new Vector3(0, 0.04f, 0);
+        Frames(1);
+        Near(new Vector3(0, 0.04f, 0), fallingDoor.door.position);
+    }
+
+    [Fact]
+    public void LavaScrollsAndWrapsOnceSetOffWhileThePoolRisesToItsTarget()
+    {
+        GameObject fall = new GameObject("Lava Fall");
+        Renderer renderer = With<Renderer>(fall);
+        LavaFall lava = With<LavaFall>(fall);
+        lava.flowSpeed = 3;
+        lava.lavaPool = true;
+        lava.lavaRiseSteps = 2;
+        lava.lavaPoolTrans = Spot(0);
+        Renderer pool = With<Renderer>(lava.lavaPoolTrans.gameObject);
+        lava.targetPosTrans = Spot(1);
+        GameObject trigger = Thing();
+        With<SetOffLava>(trigger).lavaFall = lava;
+        Frames(1);
+        Assert.Equal(0, renderer.material.mainTextureOffset.y);
+
+        Trigger(trigger, "OnTriggerEnter", player);
+        Frames(1);
+        Assert.Equal(0.75f, renderer.material.mainTextureOffset.y, 4);
+        Assert.Equal(0.75f, pool.material.mainTextureOffset.x, 4);
+        Assert.Equal(0.5f, lava.lavaPoolTrans.position.y, 4);
+        Frames(1);
+        Assert.Equal(0.5f, renderer.material.mainTextureOffset.y, 4);
+        Assert.Equal(1, lava.lavaPoolTrans.position.y, 4);
+        Frames(1);
+        Assert.Equal(0.25f, renderer.material.mainTextureOffset.y, 4);
+        Assert.Equal(0.5f, pool.material.mainTextureOffset.y, 4);
+    }
+
+    [Fact]
+    public void TrapFloorDropsPiecesAndPlayerUntilMovementIsRegained()
+    {
+        GameObject floor = Thing();
+        Renderer renderer = With<Renderer>(floor);
+        TrapFloor trapFloor = With<TrapFloor>(floor);
+        Rigidbody piece = With<Rigidbody>(new GameObject("Piece"));
+        piece.isKinematic = true;
+        trapFloor.trapDoorPieces = new[] { piece };
+        Input.axes["Vertical"] = 1;
+
+        Trigger(floor, "OnTriggerEnter", player);
+        Assert.True(controller.addingExternalForce);
+        Assert.False(renderer.enabled);
+        Assert.False(piece.isKinematic);
+        piece.velocity = body.velocity = new Vector3(0, 0, 0);
+        Touch(player, "OnCollisionStay", GameScene.ground, Vector3.up);
+        Frames(1);
+        Near(new Vector3(0, -2, 0), piece.velocity);
+        Near(new Vector3(0, -2, 0), body.velocity);
+
+        Trigger(player, "OnTriggerEnter", Thing("Regain Movement"));
+        Assert.False(controller.addingExternalForce);
+        Frames(1);
+        Assert.True(floor == null);
+    }
+
+    [Fact]
+    public void LogsAreSetOffByThePlayerAndSwingingOnesKillOnlyAboveSpeedFive()
+    {
+        GameObject rollTrigger = Thing(), swingTrigger = Thing();
+        Rigidbody rolling = With<SetOffRollingLog>(rollTrigger)._rigidbody = Moving(new GameObject("Log"), 0);
+        GameObject log = Thing();
+        Rigidbody swinging = With<SetOffSwingingLog>(swingTrigger).swingingDoorRB = Moving(log, 5);
+        rolling.isKinematic = swinging.isKinematic = true;
+        With<SwingingLogTrap>(log);
+
+        Trigger(rollTrigger, "OnTriggerEnter", player);
+        Trigger(swingTrigger, "OnTriggerEnter", player);
+        Assert.False(rolling.isKinematic);
+        Assert.False(swinging.isKinematic);
+
+        Touch(log, "OnCollisionEnter", player, Vector3.up);
+        Assert.False(PlayerController.dead);
+        swinging.velocity = new Vector3(0, 0, 5.1f);
+        Touch(log, "OnCollisionEnter", player, Vector3.up);
+        Assert.True(PlayerController.dead);
+    }
+
+    [Fact]
+    public void RollingRockPrintsItsSpeedAndKillsOnlyAboveThree()
+    {
+        GameObject rock = Thing();
+        Rigidbody rigidbody = Moving(rock, 3);
+        With<RockKillPlayer>(rock);
+        Assert.Equal("3", Printed(() => Touch(rock, "OnCollisionEnter", player, Vector3.up)).Trim());
+        Assert.False(PlayerController.dead);
+        rigidbody.velocity = new Vector3(0, 0, 3.5f);
+        Touch(rock, "OnCollisionEnter", player, Vector3.up);
+        Assert.True(PlayerController.dead);
+    }
+
+    [Fact]
+    public void BridgeLosesItsJointsWhenThePlayerEnters()
+    {
+        GameObject trigger = Thing();
+        HingeJoint joint = With<HingeJoint>(new GameObject("Plank"));
+        With<SetOffBridgeTrap>(trigger).joints = new[] { joint };
+        Trigger(trigger, "OnTriggerEnter", Thing());
+        Assert.False(joint == null);
+        Trigger(trigger, "OnTriggerEnter", player);
+        Assert.True(joint == null);
+        Trigger(trigger, "OnTriggerEnter", player);
+    }
+
+    [Fact]
+    public void BreakablesAndLeavesAreFreedOnceByFastOrDestroyingBodies()
+    {
+        GameObject wall = Thing(), leaves = Thing();
+        Rigidbody brick = With<Rigidbody>(new GameObject("Brick")), leaf = With<Rigidbody>(new GameObject("Leaf"));
+        With<Breakable>(wall).bodies = new[] { brick };
+        With<LeafTrigger>(leaves).leafRB = new[] { leaf };
+
+        bool Frees(GameObject trigger, GameObject other, Rigidbody held)
+        {
+            held.isKinematic = true;
+            Trigger(trigger, "OnTriggerEnter", other);
+            return !held.isKinematic;
+        }
+        Assert.False(Frees(wall, player, brick));
+        Assert.True(Frees(wall, Thing("Destroyer"), brick));
+        Assert.False(Frees(wall, Thing("Destroyer"), brick));
+
+        Moving(player, 10);
+        GameObject boulder = Thing();
+        Rigidbody boulderBody = Moving(boulder, 7);
+        Assert.False(Frees(leaves, player, leaf));
+        Assert.False(Frees(leaves, boulder, leaf));
+        boulderBody.velocity = new Vector3(0, 0, 7.5f);
+        Assert.True(Frees(leaves, boulder, leaf));
+        Assert.False(Frees(leaves, boulder, leaf));
+    }
+
+    [Fact]
+    public void ClosingWallsKillOnlyWhenBothTouchThePlayer()
+    {
+        WallPlayerKill left = With<WallPlayerKill>(Thing()), right = With<WallPlayerKill>(Thing());
+        right.isRightWall = true;
+        Trigger(left.gameObject, "OnTriggerEnter", player);
+        Frames(1);
+        Assert.True(right.leftWallIsTouching);
+        Assert.False(PlayerController.dead);
+        left.gameObject.SendMessage("OnTriggerExit", player.GetComponent<Collider>());
+        Trigger(right.gameObject, "OnTriggerEnter", player);
+        Frames(1);
+        Assert.False(left.leftWallIsTouching);
+        Assert.True(left.rightWallIsTouching);
+        Assert.False(PlayerController.dead);
+
+        Trigger(left.gameObject, "OnTriggerEnter", player);
+        Assert.True(PlayerController.dead);
+        right.gameObject.SendMessage("OnTriggerExit");
+        left.gameObject.SendMessage("OnTriggerExit");
+    }
+
+    [Fact]
+    public void CrushingWallStopsBetweenTwoDestroyersOrWhenStuck()
+    {
+        GameObject wall = Thing(), stuckWall = Thing(), pillar = Thing("Destroyer"), otherPillar = Thing("Destroyer");
+        Rigidbody wallBody = With<Rigidbody>(wall), stuckBody = With<Rigidbody>(stuckWall);
+        With<WallCrushStop>(wall);
+        With<WallCrushStop>(stuckWall);
+        Touch(wall, "OnCollisionEnter", pillar, Vector3.up);
+        Touch(wall, "OnCollisionEnter", pillar, Vector3.up);
+        Assert.False(wallBody.isKinematic);
+        Touch(wall, "OnCollisionEnter", otherPillar, Vector3.up);
+        Assert.True(wallBody.isKinematic);
+
+        Collision pressed = new Collision(player.GetComponent<Collider>(), new ContactPoint[5]);
+        stuckWall.SendMessage("OnCollisionStay", pressed);
+        Assert.False(stuckBody.isKinematic);
+        Touch(stuckWall, "OnCollisionEnter", pillar, Vector3.up);
+        stuckWall.SendMessage("OnCollisionStay", new Collision(player.GetComponent<Collider>(), new ContactPoint[4]));
+        Assert.False(stuckBody.isKinematic);
+        stuckWall.SendMessage("OnCollisionStay", pressed);
+        Assert.True(stuckBody.isKinematic);
+    }
+
+    [Fact]
+    public void GrabbingTheTreasureSetsOffTheRockOnce()
+    {
+        GameObject trap = Thing();
+        GrabTreasureTrap grab = With<GrabTreasureTrap>(trap);
+        grab.grabTreasureText = new GameObject("Grab Text");
+        grab.grabTreasureText.SetActive(false);
+        grab.treasure = new GameObject("Treasure");
+        grab.rockHolder = Spot(0);
+
+        Trigger(trap, "OnTriggerEnter", player);
+        Assert.True(grab.grabTreasureText.activeInHierarchy);
+        Trigger(trap, "OnTriggerStay", player);
+        Assert.True(grab.treasure.activeInHierarchy);
+
+        Input.pressedButtons.Add("Interact");
+        Assert.Equal("Do Trap", Printed(() => Trigger(trap, "OnTriggerStay", player)).Trim());
+        Assert.False(grab.treasure.activeInHierarchy);
+        Frames(1);
+        Assert.Equal(357.5f, grab.rockHolder.eulerAngles.y, 3);
+        Input.pressedButtons.Add("Interact");
+        Assert.Equal("", Printed(() => Trigger(trap, "OnTriggerStay", player)));
+
+        trap.SendMessage("OnTriggerExit", player.GetComponent<Collider>());
+        Assert.False(grab.grabTreasureText.activeInHierarchy);
+    }
+
+    [Fact]
+    public void DisappearingDoorSwapsItsObjectsTheFirstTimeOnly()
+    {
+        GameObject trigger = Thing(), wall = new GameObject("Wall"), opening = new GameObject("Opening");
+        opening.SetActive(false);
+        DissapearDoor door = With<DissapearDoor>(trigger);
+        door.objectsToDissapear = new[] { wall };
+        door.objectToAppear = opening;
+        Trigger(trigger, "OnTriggerEnter", Thing());
+        Assert.True(wall.activeInHierarchy);
+
+        Trigger(trigger, "OnTriggerEnter", player);
+        Assert.False(wall.activeInHierarchy);
+        Assert.True(opening.activeInHierarchy);
+        wall.SetActive(true);
+        Trigger(trigger, "OnTriggerEnter", player);
+        Assert.True(wall.activeInHierarchy);
+    }
+}
