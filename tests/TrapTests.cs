@@ -12,6 +12,17 @@ public class TrapTests : SceneTest
         return rigidbody;
     }
 
+    // A player hit at the limit speed lives; a little above it dies.
+    static void KillsOnlyAbove(float limit, GameObject hitter, Rigidbody rigidbody)
+    {
+        rigidbody.velocity = new Vector3(0, 0, limit);
+        Touch(hitter, "OnCollisionEnter", player, Vector3.up);
+        Assert.False(PlayerController.dead);
+        rigidbody.velocity = new Vector3(0, 0, limit + 0.5f);
+        Touch(hitter, "OnCollisionEnter", player, Vector3.up);
+        Assert.True(PlayerController.dead);
+    }
+
     [Fact]
     public void KillZoneKillsAnEnteringPlayerOnce()
     {
@@ -144,9 +155,9 @@ public class TrapTests : SceneTest
     public void LogsAreSetOffByThePlayerAndSwingingOnesKillOnlyAboveSpeedFive()
     {
         GameObject rollTrigger = Thing(), swingTrigger = Thing();
-        Rigidbody rolling = With<SetOffRollingLog>(rollTrigger)._rigidbody = Moving(new GameObject("Log"), 0);
+        Rigidbody rolling = With<SetOffRollingLog>(rollTrigger)._rigidbody = With<Rigidbody>(new GameObject("Log"));
         GameObject log = Thing();
-        Rigidbody swinging = With<SetOffSwingingLog>(swingTrigger).swingingDoorRB = Moving(log, 5);
+        Rigidbody swinging = With<SetOffSwingingLog>(swingTrigger).swingingDoorRB = With<Rigidbody>(log);
         rolling.isKinematic = swinging.isKinematic = true;
         With<SwingingLogTrap>(log);
 
@@ -155,24 +166,16 @@ public class TrapTests : SceneTest
         Assert.False(rolling.isKinematic);
         Assert.False(swinging.isKinematic);
 
-        Touch(log, "OnCollisionEnter", player, Vector3.up);
-        Assert.False(PlayerController.dead);
-        swinging.velocity = new Vector3(0, 0, 5.1f);
-        Touch(log, "OnCollisionEnter", player, Vector3.up);
-        Assert.True(PlayerController.dead);
+        KillsOnlyAbove(5, log, swinging);
     }
 
     [Fact]
     public void RollingRockPrintsItsSpeedAndKillsOnlyAboveThree()
     {
         GameObject rock = Thing();
-        Rigidbody rigidbody = Moving(rock, 3);
+        Rigidbody rigidbody = With<Rigidbody>(rock);
         With<RockKillPlayer>(rock);
-        Assert.Equal("3", Printed(() => Touch(rock, "OnCollisionEnter", player, Vector3.up)).Trim());
-        Assert.False(PlayerController.dead);
-        rigidbody.velocity = new Vector3(0, 0, 3.5f);
-        Touch(rock, "OnCollisionEnter", player, Vector3.up);
-        Assert.True(PlayerController.dead);
+        Assert.Equal(new[] { "3", "3.5" }, Printed(() => KillsOnlyAbove(3, rock, rigidbody)).Split('\n', System.StringSplitOptions.RemoveEmptyEntries));
     }
 
     [Fact]
