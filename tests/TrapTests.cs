@@ -3,11 +3,9 @@ using Xunit;
 
 public class TrapTests : SceneTest
 {
-    static T With<T>(GameObject thing) where T : Component, new() => thing.AddComponent<T>();
-
     static Rigidbody Moving(GameObject thing, float speed)
     {
-        Rigidbody rigidbody = With<Rigidbody>(thing);
+        Rigidbody rigidbody = thing.AddComponent<Rigidbody>();
         rigidbody.velocity = new Vector3(0, 0, speed);
         return rigidbody;
     }
@@ -39,17 +37,17 @@ public class TrapTests : SceneTest
     public void ArrowTrapShootsUntilTurnedOffAndArrowsKillOrExpire()
     {
         GameObject arrow = new GameObject("Arrow") { tag = "Arrow", isPrefab = true };
-        Arrow flight = With<Arrow>(arrow);
+        Arrow flight = arrow.AddComponent<Arrow>();
         flight.forwardVector = new Vector3(0, 0, 1);
         flight.arrowSpeed = 10;
         flight.timeToDestroy = 0.6f;
         GameObject shooter = new GameObject("Shooter");
         shooter.transform.rotation = Quaternion.Euler(0, 90, 0);
-        ArrowShooter arrowShooter = With<ArrowShooter>(shooter);
+        ArrowShooter arrowShooter = shooter.AddComponent<ArrowShooter>();
         arrowShooter.arrowPrefab = arrow;
         arrowShooter.ArrowSpawnTrans = Spot(1);
         ArrowShooter.shootRate = 0.5f;
-        SettOffArrows on = With<SettOffArrows>(Thing()), off = With<SettOffArrows>(Thing());
+        SettOffArrows on = Thing().AddComponent<SettOffArrows>(), off = Thing().AddComponent<SettOffArrows>();
         on.arrowShooters = off.arrowShooters = new[] { arrowShooter };
         on.turnOn = true;
 
@@ -76,11 +74,11 @@ public class TrapTests : SceneTest
     public void FallingDoorSlidesToItsTargetOnceSetOff()
     {
         GameObject trigger = Thing();
-        FallingDoor fallingDoor = With<FallingDoor>(new GameObject("Falling Door"));
+        FallingDoor fallingDoor = new GameObject("Falling Door").AddComponent<FallingDoor>();
         fallingDoor.door = Spot(3);
         fallingDoor.targetPos = Spot(0);
         fallingDoor.moveSteps = 4;
-        With<SetOffDoor>(trigger).fallingDoor = fallingDoor;
+        trigger.AddComponent<SetOffDoor>().fallingDoor = fallingDoor;
         Frames(1);
         Near(new Vector3(0, 3, 0), fallingDoor.door.position);
 
@@ -98,16 +96,16 @@ public class TrapTests : SceneTest
     public void LavaScrollsAndWrapsOnceSetOffWhileThePoolRisesToItsTarget()
     {
         GameObject fall = new GameObject("Lava Fall");
-        Renderer renderer = With<Renderer>(fall);
-        LavaFall lava = With<LavaFall>(fall);
+        Renderer renderer = fall.AddComponent<Renderer>();
+        LavaFall lava = fall.AddComponent<LavaFall>();
         lava.flowSpeed = 3;
         lava.lavaPool = true;
         lava.lavaRiseSteps = 2;
         lava.lavaPoolTrans = Spot(0);
-        Renderer pool = With<Renderer>(lava.lavaPoolTrans.gameObject);
+        Renderer pool = lava.lavaPoolTrans.gameObject.AddComponent<Renderer>();
         lava.targetPosTrans = Spot(1);
         GameObject trigger = Thing();
-        With<SetOffLava>(trigger).lavaFall = lava;
+        trigger.AddComponent<SetOffLava>().lavaFall = lava;
         Frames(1);
         Assert.Equal(0, renderer.material.mainTextureOffset.y);
 
@@ -128,9 +126,9 @@ public class TrapTests : SceneTest
     public void TrapFloorDropsPiecesAndPlayerUntilMovementIsRegained()
     {
         GameObject floor = Thing();
-        Renderer renderer = With<Renderer>(floor);
-        TrapFloor trapFloor = With<TrapFloor>(floor);
-        Rigidbody piece = With<Rigidbody>(new GameObject("Piece"));
+        Renderer renderer = floor.AddComponent<Renderer>();
+        TrapFloor trapFloor = floor.AddComponent<TrapFloor>();
+        Rigidbody piece = new GameObject("Piece").AddComponent<Rigidbody>();
         piece.isKinematic = true;
         trapFloor.trapDoorPieces = new[] { piece };
         Input.axes["Vertical"] = 1;
@@ -155,11 +153,11 @@ public class TrapTests : SceneTest
     public void LogsAreSetOffByThePlayerAndSwingingOnesKillOnlyAboveSpeedFive()
     {
         GameObject rollTrigger = Thing(), swingTrigger = Thing();
-        Rigidbody rolling = With<SetOffRollingLog>(rollTrigger)._rigidbody = With<Rigidbody>(new GameObject("Log"));
+        Rigidbody rolling = rollTrigger.AddComponent<SetOffRollingLog>()._rigidbody = new GameObject("Log").AddComponent<Rigidbody>();
         GameObject log = Thing();
-        Rigidbody swinging = With<SetOffSwingingLog>(swingTrigger).swingingDoorRB = With<Rigidbody>(log);
+        Rigidbody swinging = swingTrigger.AddComponent<SetOffSwingingLog>().swingingDoorRB = log.AddComponent<Rigidbody>();
         rolling.isKinematic = swinging.isKinematic = true;
-        With<SwingingLogTrap>(log);
+        log.AddComponent<SwingingLogTrap>();
 
         Trigger(rollTrigger, "OnTriggerEnter", player);
         Trigger(swingTrigger, "OnTriggerEnter", player);
@@ -173,8 +171,8 @@ public class TrapTests : SceneTest
     public void RollingRockPrintsItsSpeedAndKillsOnlyAboveThree()
     {
         GameObject rock = Thing();
-        Rigidbody rigidbody = With<Rigidbody>(rock);
-        With<RockKillPlayer>(rock);
+        Rigidbody rigidbody = rock.AddComponent<Rigidbody>();
+        rock.AddComponent<RockKillPlayer>();
         Assert.Equal(new[] { "3", "3.5" }, Printed(() => KillsOnlyAbove(3, rock, rigidbody)).Split('\n', System.StringSplitOptions.RemoveEmptyEntries));
     }
 
@@ -182,8 +180,8 @@ public class TrapTests : SceneTest
     public void BridgeLosesItsJointsWhenThePlayerEnters()
     {
         GameObject trigger = Thing();
-        HingeJoint joint = With<HingeJoint>(new GameObject("Plank"));
-        With<SetOffBridgeTrap>(trigger).joints = new[] { joint };
+        HingeJoint joint = new GameObject("Plank").AddComponent<HingeJoint>();
+        trigger.AddComponent<SetOffBridgeTrap>().joints = new[] { joint };
         Trigger(trigger, "OnTriggerEnter", Thing());
         Assert.False(joint == null);
         Trigger(trigger, "OnTriggerEnter", player);
@@ -195,9 +193,9 @@ public class TrapTests : SceneTest
     public void BreakablesAndLeavesAreFreedOnceByFastOrDestroyingBodies()
     {
         GameObject wall = Thing(), leaves = Thing();
-        Rigidbody brick = With<Rigidbody>(new GameObject("Brick")), leaf = With<Rigidbody>(new GameObject("Leaf"));
-        With<Breakable>(wall).bodies = new[] { brick };
-        With<LeafTrigger>(leaves).leafRB = new[] { leaf };
+        Rigidbody brick = new GameObject("Brick").AddComponent<Rigidbody>(), leaf = new GameObject("Leaf").AddComponent<Rigidbody>();
+        wall.AddComponent<Breakable>().bodies = new[] { brick };
+        leaves.AddComponent<LeafTrigger>().leafRB = new[] { leaf };
 
         bool Frees(GameObject trigger, GameObject other, Rigidbody held)
         {
@@ -222,7 +220,7 @@ public class TrapTests : SceneTest
     [Fact]
     public void ClosingWallsKillOnlyWhenBothTouchThePlayer()
     {
-        WallPlayerKill left = With<WallPlayerKill>(Thing()), right = With<WallPlayerKill>(Thing());
+        WallPlayerKill left = Thing().AddComponent<WallPlayerKill>(), right = Thing().AddComponent<WallPlayerKill>();
         right.isRightWall = true;
         Trigger(left.gameObject, "OnTriggerEnter", player);
         Frames(1);
@@ -245,9 +243,9 @@ public class TrapTests : SceneTest
     public void CrushingWallStopsBetweenTwoDestroyersOrWhenStuck()
     {
         GameObject wall = Thing(), stuckWall = Thing(), pillar = Thing("Destroyer"), otherPillar = Thing("Destroyer");
-        Rigidbody wallBody = With<Rigidbody>(wall), stuckBody = With<Rigidbody>(stuckWall);
-        With<WallCrushStop>(wall);
-        With<WallCrushStop>(stuckWall);
+        Rigidbody wallBody = wall.AddComponent<Rigidbody>(), stuckBody = stuckWall.AddComponent<Rigidbody>();
+        wall.AddComponent<WallCrushStop>();
+        stuckWall.AddComponent<WallCrushStop>();
         Touch(wall, "OnCollisionEnter", pillar, Vector3.up);
         Touch(wall, "OnCollisionEnter", pillar, Vector3.up);
         Assert.False(wallBody.isKinematic);
@@ -268,7 +266,7 @@ public class TrapTests : SceneTest
     public void GrabbingTheTreasureSetsOffTheRockOnce()
     {
         GameObject trap = Thing();
-        GrabTreasureTrap grab = With<GrabTreasureTrap>(trap);
+        GrabTreasureTrap grab = trap.AddComponent<GrabTreasureTrap>();
         grab.grabTreasureText = new GameObject("Grab Text");
         grab.grabTreasureText.SetActive(false);
         grab.treasure = new GameObject("Treasure");
@@ -296,7 +294,7 @@ public class TrapTests : SceneTest
     {
         GameObject trigger = Thing(), wall = new GameObject("Wall"), opening = new GameObject("Opening");
         opening.SetActive(false);
-        DissapearDoor door = With<DissapearDoor>(trigger);
+        DissapearDoor door = trigger.AddComponent<DissapearDoor>();
         door.objectsToDissapear = new[] { wall };
         door.objectToAppear = opening;
         Trigger(trigger, "OnTriggerEnter", Thing());
