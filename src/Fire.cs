@@ -22,7 +22,7 @@ public class Fire : MonoBehaviour {
             index = GetRandomInt();
             lastIndex = index;
             timer = 0;
-            _light.intensity = Random.Range(1, 2);
+            _light.intensity = Random.Range(1f, 2f);
         }
         if(!reachedGoal)
         {

@@ -36,11 +36,14 @@ public class GrabTreasureTrap : MonoBehaviour
     }
 
     /// <summary>
-    /// Any collider leaving hides the prompt, not only the player.
+    /// Only the player leaving hides the prompt.
     /// </summary>
-    void OnTriggerExit()
+    void OnTriggerExit(Collider collider)
     {
-        grabTreasureText.SetActive(false);
+        if(collider.tag == "Player")
+        {
+            grabTreasureText.SetActive(false);
+        }
     }
 
     void Update()

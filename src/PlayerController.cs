@@ -40,8 +40,9 @@ public class PlayerController : MonoBehaviour
     void Awake()
     {
         // Requires an object tagged "Last Checkpoint" in the scene; the persistent one keeps the
-        // latest checkpoint position.
-        lastCheckPoint = GameObject.FindGameObjectWithTag("Last Checkpoint").transform;
+        // latest checkpoint position. After a reload the scene's fresh copy, removed in its Start,
+        // also has the tag, so the persistent one is taken once it is known.
+        lastCheckPoint = (DontDestroy.checkpoint != null ? DontDestroy.checkpoint : GameObject.FindGameObjectWithTag("Last Checkpoint")).transform;
         transform.position = lastCheckPoint.position;
         transform.rotation = lastCheckPoint.rotation;
     }

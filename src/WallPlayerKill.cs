@@ -12,6 +12,13 @@ public class WallPlayerKill : MonoBehaviour
     static bool leftWallTouching, rightWallTouching;
     public bool leftWallIsTouching, rightWallIsTouching;
 
+    void Awake()
+    {
+        // Statics survive scene loads and destroyed walls get no exit message, so a reload clears them.
+        leftWallTouching = false;
+        rightWallTouching = false;
+    }
+
     void Update()
     {
         leftWallIsTouching = leftWallTouching;
@@ -32,25 +39,27 @@ public class WallPlayerKill : MonoBehaviour
             }
         }
 
-        // Checked for any entering collider; only safe when the collider is the player.
-        if(leftWallTouching && rightWallTouching && PlayerController.dead == false)
+        if(collider.tag == "Player" && leftWallTouching && rightWallTouching && PlayerController.dead == false)
         {
             collider.GetComponent<PlayerController>().KillPlayer();
         }
     }
 
     /// <summary>
-    /// Any collider leaving clears this wall's flag.
+    /// The player leaving clears this wall's flag.
     /// </summary>
-    void OnTriggerExit()
+    void OnTriggerExit(Collider collider)
     {
-        if(isRightWall)
+        if(collider.tag == "Player")
         {
-            rightWallTouching = false;
-        }
-        else
-        {
-            leftWallTouching = false;
+            if(isRightWall)
+            {
+                rightWallTouching = false;
+            }
+            else
+            {
+                leftWallTouching = false;
+            }
         }
     }
 }

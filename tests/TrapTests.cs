@@ -222,6 +222,7 @@ public class TrapTests : SceneTest
     {
         WallPlayerKill left = Thing().AddComponent<WallPlayerKill>(), right = Thing().AddComponent<WallPlayerKill>();
         right.isRightWall = true;
+        Frames(1);
         Trigger(left.gameObject, "OnTriggerEnter", player);
         Frames(1);
         Assert.True(right.leftWallIsTouching);
@@ -235,8 +236,14 @@ public class TrapTests : SceneTest
 
         Trigger(left.gameObject, "OnTriggerEnter", player);
         Assert.True(PlayerController.dead);
-        right.gameObject.SendMessage("OnTriggerExit");
-        left.gameObject.SendMessage("OnTriggerExit");
+
+        // The crushed player gets no exit message; after respawning, one wall alone must not kill.
+        Input.pressedButtons.Add("Jump");
+        Frames(1);
+        left = Thing().AddComponent<WallPlayerKill>();
+        Frames(1);
+        Trigger(left.gameObject, "OnTriggerEnter", player);
+        Assert.False(PlayerController.dead);
     }
 
     [Fact]

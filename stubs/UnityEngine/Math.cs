@@ -126,7 +126,8 @@ namespace UnityEngine
     {
         static readonly System.Random source = new System.Random();
 
-        // The maximum is excluded.
+        // The int maximum is excluded, the float one included.
         public static int Range(int minInclusive, int maxExclusive) => source.Next(minInclusive, maxExclusive);
+        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)source.NextDouble() * (maxInclusive - minInclusive);
     }
 }
