@@ -35,12 +35,7 @@ public class CanvasBounce : MonoBehaviour
 
     bool CloseToTarget(Transform target)
     {
-        bool closeToTarget = false;
-
         // Inclusive threshold, so landing exactly at the 0.05 distance counts as arrived.
-        if (Vector3.Distance(canvasTrans.position, target.position) <= 0.05f)
-            closeToTarget = true;
-
-        return closeToTarget;
+        return Vector3.Distance(canvasTrans.position, target.position) <= 0.05f;
     }
 }

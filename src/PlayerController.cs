@@ -83,7 +83,7 @@ public class PlayerController : MonoBehaviour
         float horizonatal = Input.GetAxisRaw("Horizontal");
         float vertical = Input.GetAxisRaw("Vertical");
 
-        moving = Mathf.Abs(horizonatal) > 0 || Mathf.Abs(vertical) > 0 ? true : false;
+        moving = Mathf.Abs(horizonatal) > 0 || Mathf.Abs(vertical) > 0;
         movement = new Vector3(horizonatal, 0, vertical);
 
         // Sprint is kept while airborne once started, so releasing mid-jump keeps speed until
@@ -174,7 +174,7 @@ public class PlayerController : MonoBehaviour
     public void KillPlayer()
     {
         // The ragdoll replaces the hidden model at the same pose.
-        instantiatedRagdoll = Instantiate(ragdoll, transform.position, transform.rotation) as GameObject;
+        instantiatedRagdoll = Instantiate(ragdoll, transform.position, transform.rotation);
         instantiatedRagdoll.SetActive(true);
 
         dead = true;
