@@ -7,14 +7,14 @@ public class DissapearDoor : MonoBehaviour
 {
     public GameObject[] objectsToDissapear;
     public GameObject objectToAppear;
-    bool addedForce = false;
+    bool swapped = false;
 
     void OnTriggerEnter(Collider collider)
     {
-        if (collider.tag == "Player" && !addedForce)
+        if (collider.tag == "Player" && !swapped)
         {
             // Set first so re-entering the trigger never repeats the swap.
-            addedForce = true;
+            swapped = true;
             for (int i = 0; i < objectsToDissapear.Length; i++)
             {
                 objectsToDissapear[i].SetActive(false);
