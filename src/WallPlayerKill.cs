@@ -37,11 +37,11 @@ public class WallPlayerKill : MonoBehaviour
             {
                 leftWallTouching = true;
             }
-        }
 
-        if(collider.tag == "Player" && leftWallTouching && rightWallTouching && PlayerController.dead == false)
-        {
-            collider.GetComponent<PlayerController>().KillPlayer();
+            if(leftWallTouching && rightWallTouching && PlayerController.dead == false)
+            {
+                collider.GetComponent<PlayerController>().KillPlayer();
+            }
         }
     }
 
